@@ -7,6 +7,7 @@ public class Menu : MonoBehaviour {
 		// -1 in langauge is the value that means no language has been chosen.
 		if(Save.data.langauge == -1)
 		{
+			chooseLanguage.SetActive(true);
 		}
 	}
 

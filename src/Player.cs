@@ -338,7 +338,7 @@ public class Player : MonoBehaviour
 			yield return null;
 		}
 		
-		transform.localScale = Vector3.one;
+		punipuniLayer.transform.localScale = Vector3.one;
 		punipuniAnimationFlag = false;
 	}
 }

@@ -63,6 +63,8 @@ public class Save : MonoBehaviour {
 
 		instance = this;
 
+		DontDestroyOnLoad (gameObject);
+
 		DataLoad ();
 	}
 
