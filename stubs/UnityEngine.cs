@@ -12,7 +12,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { DontRequireReceiver }
 
 	public struct Vector3
 	{
@@ -520,7 +520,7 @@ namespace UnityEngine
 			{
 				body.transform.position += body.velocity * Time.fixedDeltaTime;
 				SphereCollider own = body.gameObject.GetComponent<SphereCollider>();
-				List<Collider> touching = Colliders().Where(c => c.gameObject != body.gameObject && c.Distance(own.transform.position) < own.radius).ToList();
+				List<Collider> touching = Colliders().Where(c => c.gameObject != body.gameObject && c.Distance(body.transform.position) < own.radius).ToList();
 				foreach (Collider collider in touching.Except(body.touching))
 				{
 					body.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = collider }, SendMessageOptions.DontRequireReceiver);
