@@ -77,12 +77,12 @@ public class Save : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Despite its name, the flag is true when the app is being paused, so saving happens on the
-	/// way into the background.
+	/// The flag is true when the app is being paused, so saving happens on the way into the
+	/// background.
 	/// </summary>
-	void OnApplicationPause (bool focus) {
+	void OnApplicationPause (bool pause) {
 
-		if (focus) {
+		if (pause) {
 			
 			data.lastPlayTime = System.DateTime.Now.Ticks;
 
