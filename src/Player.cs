@@ -164,7 +164,7 @@ public class Player : MonoBehaviour
 		
 		rigidbody.velocity = Vector3.zero;
 
-		// Wraps to 0 after the last stage. With 5 stages, index 4 becomes 0 and loads "Thankyou".
+		// Wraps to 0 after the last stage. With 11 stages, index 10 becomes 0 and loads "Thankyou".
 		Save.data.stageIndex ++;
 		Save.data.stageIndex %= StageData.data.Count;
 

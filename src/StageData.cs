@@ -34,7 +34,7 @@ public class StageData : MonoBehaviour {
 
 		// Each map is one string with a single newline after the first row, so that row's length
 		// gives the grid width. The remaining cells follow in row order with no separators. Stage
-		// 0 has a 10-character first row and 80 more characters, giving 10 by 9.
+		// 0 has a 10-character first row and 90 more characters, giving 10 by 10.
 		addData.map =
 "**********\n" +
 "*a.......**........********..**........**........**..********........**.......b***********"
